@@ -127,14 +127,14 @@ namespace CurveMenuPanel
 			_headItemIndex = itemDataList.Count - 1 - _oddItemCount;
 			if (_headItemIndex < 0)
 			{
-				// Adds one Count to wrap a negative start index for lists shorter than the visible
-				// fan.
-				_headItemIndex = (itemDataList.Count + _headItemIndex) % itemDataList.Count;
+				// Wraps a negative start index for lists shorter than the visible fan, however far
+				// below -Count it lies.
+				_headItemIndex = (itemDataList.Count + _headItemIndex % itemDataList.Count) % itemDataList.Count;
 			}
 			_tailItemIndex = itemDataList.Count - _oddItemCount;
 			if (_tailItemIndex < 0)
 			{
-				_tailItemIndex = (itemDataList.Count +_tailItemIndex) % itemDataList.Count;
+				_tailItemIndex = (itemDataList.Count +_tailItemIndex % itemDataList.Count) % itemDataList.Count;
 			}
 			_screenObjectList = new List<CurveMenuItem>();
 			for (int i = 0; i < _itemCount; i++)
@@ -160,6 +160,8 @@ namespace CurveMenuPanel
 					_tailItemIndex = 0;				
 			}
 			
+			// Applies the new slots' templates so that size() reaches them.
+			UpdateLayout();
 			size();
 			
 			// From here render() runs every frame and reads _currentPosition, so tweening
@@ -485,7 +487,7 @@ namespace CurveMenuPanel
 				position.y = 0;
 				if (index <= TIME_LIMIT_L)
 				{
-					position.x = -_middleItemDistance * 0.5 -(TIME_LIMIT_L - index) * _middleItemDistance * 0.5;
+					position.x = -_middleItemDistance * 0.5 -(TIME_LIMIT_L - index) * _itemDistance * 0.5;
 				}else if (index >= TIME_LIMIT_R)
 				{
 					position.x = _middleItemDistance * 0.5 + (index - TIME_LIMIT_R )*_itemDistance * 0.5;
