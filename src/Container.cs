@@ -11,9 +11,9 @@ namespace CurveMenuPanel
     /// </summary>
     public class Container : Control
     {
-		private TranslateTransform translateTransform;
+		private TranslateTransform translateTransform = new TranslateTransform();
 		
-		private RotateTransform rotateTransform;
+		private RotateTransform rotateTransform = new RotateTransform();
 		
 		private Canvas LayoutRoot;
 		
@@ -31,11 +31,12 @@ namespace CurveMenuPanel
 			
 			TransformGroup tGroup = new TransformGroup();
 			var tf= RenderTransform as TransformGroup;
-			if(tf == null){
+			// A group that doesn't hold translateTransform, e.g. one a style set, is replaced too.
+			if(tf == null || !tf.Children.Contains(translateTransform)){
 				tGroup = new TransformGroup();
 				this.RenderTransform = tGroup;
 				
-				translateTransform = new TranslateTransform(); 
+				translateTransform = new TranslateTransform(x, y); 
 				tGroup.Children.Add(translateTransform);
 			}
 			// ActualWidth and ActualHeight are read once here, so later size changes don't move
@@ -48,7 +49,7 @@ namespace CurveMenuPanel
 			
 			var rf = RenderTransform as RotateTransform; 
 			if(rf == null){
-				rotateTransform = new RotateTransform();
+				rotateTransform = new RotateTransform(rotation);
 				// Rotation goes on the inner canvas, apart from the outer translation, so turning
 				// the arc doesn't shift its pivot.
 				LayoutRoot.RenderTransform = rotateTransform;
@@ -101,8 +102,7 @@ namespace CurveMenuPanel
         }
 
         /// <summary>
-        /// translateTransform exists only after OnApplyTemplate, so x and y must not be set
-        /// earlier.
+        /// x and y set before OnApplyTemplate are carried over to the transform it makes.
         /// </summary>
         protected virtual void OnxChanged(DependencyPropertyChangedEventArgs e)
         {

@@ -354,6 +354,8 @@ namespace CurveMenuPanel
 						_tailItemIndex = itemDataList.Count + _tailItemIndex;
 					}
 				}
+				// A wrapped slot is placed and stacked by its new pos this same frame.
+				index = item.pos - _currentPosition;
 				
 				if (item.IsInit)
 				{
