@@ -27,7 +27,7 @@ namespace CurveMenuPanel
 		private ItemData _myItemData;
 		private double _scale = 1;
 		private double _rotationY = 0;
-		private double _itemWitch = 75;
+		private double _itemWidth = 75;
 		private bool _captionEnabled = true;
 		private double _captionDistance = 0;
 		
@@ -93,18 +93,18 @@ namespace CurveMenuPanel
 		}
 		
 		/// <summary>
-		/// The picture is ItemWitch wide and high about the origin; the caption, as wide, starts
+		/// The picture is ItemWidth wide and high about the origin; the caption, as wide, starts
 		/// CaptionDistance below it.
 		/// </summary>
 		private void layoutUI()
 		{
-			img.Width = _itemWitch;
-			img.Height = _itemWitch;
-			Canvas.SetLeft(img, -_itemWitch / 2);
-			Canvas.SetTop(img, -_itemWitch / 2);
-			captionText.Width = _itemWitch;
-			Canvas.SetLeft(captionText, -_itemWitch / 2);
-			Canvas.SetTop(captionText, _itemWitch / 2 + _captionDistance);
+			img.Width = _itemWidth;
+			img.Height = _itemWidth;
+			Canvas.SetLeft(img, -_itemWidth / 2);
+			Canvas.SetTop(img, -_itemWidth / 2);
+			captionText.Width = _itemWidth;
+			Canvas.SetLeft(captionText, -_itemWidth / 2);
+			Canvas.SetTop(captionText, _itemWidth / 2 + _captionDistance);
 			captionText.Visibility = _captionEnabled ? Visibility.Visible : Visibility.Collapsed;
 		}
 		
@@ -175,12 +175,12 @@ namespace CurveMenuPanel
 			set { Visibility = value ? Visibility.Visible : Visibility.Collapsed; }
 		}
 		
-		public double ItemWitch
+		public double ItemWidth
 		{
-			get { return _itemWitch; }
+			get { return _itemWidth; }
 			set
 			{
-				_itemWitch = value;
+				_itemWidth = value;
 				if (!IsImgNull)
 				{
 					layoutUI();

@@ -261,7 +261,7 @@ namespace CurveMenuPanel
 					
 					obj.alpha = position.a;
 					
-					obj.ItemWitch = _itemWidth;
+					obj.ItemWidth = _itemWidth;
 					
 					obj.CaptionEnabled = CaptionEnabled;
 					
