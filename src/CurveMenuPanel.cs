@@ -412,15 +412,15 @@ namespace CurveMenuPanel
 			// The left group stacks at 0, -1, -2, … by descending pos, so the slot nearest the
 			// centre is on top. The right group starts at -100 and always stays beneath.
 			var orderIndex = 0;
-			var behindObjs = from f in front_list orderby f.pos descending select f ;
-			var frontObjs = from f in behind_list orderby f.pos select f ;
-			foreach (var obj in behindObjs)
+			var frontObjs = from f in front_list orderby f.pos descending select f ;
+			var behindObjs = from f in behind_list orderby f.pos select f ;
+			foreach (var obj in frontObjs)
 			{
 				_container.setChildIndex(obj, orderIndex);
 				orderIndex--;
 			}
 			orderIndex = -100;
-			foreach (var obj in frontObjs)
+			foreach (var obj in behindObjs)
 			{				
 				_container.setChildIndex(obj, orderIndex);
 				orderIndex--;
@@ -428,9 +428,9 @@ namespace CurveMenuPanel
 			
 			// The left group's highest pos is the slot at or just past the centre. It becomes the
 			// current item.
-			if (behindObjs.Count() > 0)
+			if (frontObjs.Count() > 0)
 			{
-				_currentItem = behindObjs.ElementAt(0);
+				_currentItem = frontObjs.ElementAt(0);
 				if (_currentItem.MyItemData != null)
 				{
 					_currentItemIndex = _currentItem.MyItemData.id;
