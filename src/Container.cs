@@ -33,7 +33,6 @@ namespace CurveMenuPanel
 			var tf= RenderTransform as TransformGroup;
 			// A group that doesn't hold translateTransform, e.g. one a style set, is replaced too.
 			if(tf == null || !tf.Children.Contains(translateTransform)){
-				tGroup = new TransformGroup();
 				this.RenderTransform = tGroup;
 				
 				translateTransform = new TranslateTransform(x, y); 
